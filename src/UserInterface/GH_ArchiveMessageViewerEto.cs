@@ -165,7 +165,7 @@ namespace GH_IO.UserInterface
     {
       SaveFileDialog D = new SaveFileDialog();
       D.Title = "Export Grasshopper® IO log";
-      D.FileName = m_archive.FileName;
+      D.FileName = Path.ChangeExtension(m_archive.FileName, ".html");
       D.Filters.Add(new FileFilter("Grasshopper log (*.html)", ".html"));
 
       if (D.ShowDialog(this) != DialogResult.Ok) return;
@@ -191,7 +191,7 @@ namespace GH_IO.UserInterface
         mail += @"----%0A";
         foreach (GH_Message M in m_archive.Messages)
         {
-          string msg = $"{M.Type}:%20{M.Message}%0A";
+          string msg = $"{M.Type}:%20{M.Message.Replace("%", "%25").Replace("&", "%26").Replace("#", "%23")}%0A";
           msg = msg.Replace(" ", "%20");
           msg = msg.Replace("?", "[qm]");
           msg = msg.Replace("=", "[eq]");
@@ -204,8 +204,9 @@ namespace GH_IO.UserInterface
           UseShellExecute = true
         });
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        MessageBox.Show("Report could not be sent: " + ex.Message, "Send error", MessageBoxButtons.OK, MessageBoxType.Warning);
       }
     }
 

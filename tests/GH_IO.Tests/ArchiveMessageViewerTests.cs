@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Eto.Forms;
 using GH_IO.Serialization;
@@ -9,9 +10,11 @@ namespace GH_IO.Tests
 {
   public class ArchiveMessageViewerTests
   {
-    static GH_ArchiveMessageViewerEto Viewer(params GH_Message[] messages)
+    static GH_ArchiveMessageViewerEto Viewer(params GH_Message[] messages) => Viewer("test.gh", messages);
+
+    static GH_ArchiveMessageViewerEto Viewer(string fileName, params GH_Message[] messages)
     {
-      var archive = new GH_Archive { FileName = "test.gh" };
+      var archive = new GH_Archive { FileName = fileName };
       archive.Messages.AddRange(messages);
       var viewer = new GH_ArchiveMessageViewerEto();
       viewer.SetArchive(archive);
@@ -77,6 +80,28 @@ namespace GH_IO.Tests
         (sender, e) => ((System.Windows.Forms.Button)close.ControlObject).PerformClick();
 
       Assert.True(viewer.ShowModal());
+    }
+
+    [Fact]
+    public void SaveProposesAnHtmlFileBesideTheArchive()
+    {
+      string archive = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "test.gh");
+      GH_ArchiveMessageViewerEto viewer = Viewer(archive, new GH_Message("Reading definition", GH_Message_Type.Event));
+      var form = (System.Windows.Forms.Form)viewer.ControlObject;
+      var accept = new System.Windows.Forms.Timer { Interval = 200 };
+      accept.Tick += (sender, e) =>
+        System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Last().AcceptButton?.PerformClick();
+      form.Shown += (sender, e) =>
+      {
+        accept.Start();
+        ((System.Windows.Forms.ToolStripItem)viewer.ToolBar.Items.Single(i => i.Text == "Save…").ControlObject).PerformClick();
+        accept.Stop();
+        viewer.Close(true);
+      };
+      viewer.ShowModal();
+
+      Assert.False(File.Exists(archive));
+      Assert.Contains("Reading definition", File.ReadAllText(Path.ChangeExtension(archive, ".html")));
     }
   }
 }
