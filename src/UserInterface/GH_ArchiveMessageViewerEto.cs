@@ -210,7 +210,7 @@ namespace GH_IO.UserInterface
       }
     }
 
-    private void optSortDate_CheckedChanged(object sender, EventArgs e)
+    private void optSortTime_CheckedChanged(object sender, EventArgs e)
     {
       UpdateHTMLBrowser();
     }
@@ -257,7 +257,7 @@ namespace GH_IO.UserInterface
       optSortTime.Image = EtoResources.SortByTime;
       optSortTime.Text = "Time";
       optSortTime.ToolTip = "Sort messages by time.";
-      optSortTime.CheckedChanged += optSortDate_CheckedChanged;
+      optSortTime.CheckedChanged += optSortTime_CheckedChanged;
 
       tlbTools.Items.AddRange(
         btnSaveMessages,
