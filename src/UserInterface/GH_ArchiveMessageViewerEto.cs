@@ -59,7 +59,7 @@ namespace GH_IO.UserInterface
       HDOC.Add("<HTML>");
       HDOC.Add("<HEAD>");
       HDOC.Add("  <META HTTP-EQUIV=\"CONTENT-TYPE\" CONTENT=\"text/html; charset=UTF-8\">");
-      HDOC.Add($" <TITLE>{"Grasshopper Archive messages"}</TITLE>");
+      HDOC.Add(" <TITLE>Grasshopper Archive messages</TITLE>");
       HDOC.Add($"  <META NAME=\"GENERATOR\" CONTENT=\"GH_IO.dll ({GH_Archive.GH_IO_Version})\">");
       HDOC.Add("</HEAD>");
       HDOC.Add(string.Empty);
@@ -134,7 +134,7 @@ namespace GH_IO.UserInterface
       HDOC.Add("</BODY>");
       HDOC.Add("</HTML>");
 
-      return string.Join(Environment.NewLine, HDOC.ToArray());
+      return string.Join(Environment.NewLine, HDOC);
 
     }
 
