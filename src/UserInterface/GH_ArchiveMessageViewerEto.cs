@@ -24,8 +24,8 @@ namespace GH_IO.UserInterface
     private ButtonToolItem btnSendMessages;
     private ButtonToolItem btnHelp;
     private SeparatorToolItem toolStripSeparator1;
-    private Eto.Forms.CheckToolItem optSortTime;
-    private Eto.Forms.WebView htmlContent;
+    private CheckToolItem optSortTime;
+    private WebView htmlContent;
     #endregion
     /// <summary>
     /// Constructor to create a new archive message viewer window.
@@ -266,7 +266,7 @@ namespace GH_IO.UserInterface
         toolStripSeparator1,
         optSortTime);
 
-      this.htmlContent = new Eto.Forms.WebView();
+      this.htmlContent = new WebView();
       this.htmlContent.Size = new Size(738, 518);
 
       this.ClientSize = new Size(742, 598);
