@@ -105,7 +105,7 @@ namespace GH_IO.UserInterface
           HDOC.Add("Message log start (chronological):");
           HDOC.Add(@"<HR>");
           foreach (GH_Message M in m_archive.Messages)
-                        CreateHtmlEntry(HDOC, M);
+            CreateHtmlEntry(HDOC, M);
         }
         else
         {
